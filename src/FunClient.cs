@@ -57,8 +57,9 @@ namespace Client.Fun
             string tunnelName = FunCommon.GetTunnelName(cfgTxt);
 
             Process p = new Process();
-            p.StartInfo.FileName = "\"" + FunCommon.AttaPath("yxnat.exe") + "\"";
-            // Both paths are quoted so an install folder with spaces still works.
+            p.StartInfo.FileName = FunCommon.AttaPath("yxnat.exe");
+            // The -config path is quoted so an install folder with spaces still works; the file
+            // name is not, as Process quotes it itself where needed.
             p.StartInfo.Arguments = " -config \"" + FunCommon.AttaPath("yxnat.cfg") + "\" start " + tunnelName;
             p.StartInfo.UseShellExecute = false;
             p.StartInfo.RedirectStandardInput = true;

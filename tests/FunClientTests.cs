@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -6,10 +7,32 @@ namespace Client.Fun
     public class FunClientTests
     {
         [Fact]
+        public void YXNatStartsWithBothTunnelsAndStops()
+        {
+            File.Copy(FunCommon.AttaPath("data/demo.cfg"), FunCommon.AttaPath("yxnat.cfg"), true);
+            Process p;
+            FunClient.RunYXNatEXE(out p);
+            p.Start();
+            Assert.Contains("HTTP1", p.StandardOutput.ReadLine());
+            Assert.Contains("TCP2", p.StandardOutput.ReadLine());
+
+            FunClient.KillProcessYXNAT();
+            Assert.True(p.WaitForExit(5000));
+            CfgLocker.Del();
+            Assert.False(File.Exists(FunCommon.AttaPath("yxnat.cfg")));
+        }
+
+        [Fact]
         public void LogAppendsTimeAndMessage()
         {
             FunClient.Log("msg");
             Assert.Contains(" msg \r\n", File.ReadAllText(FunCommon.AttaPath("logs.txt")));
+        }
+
+        [Fact]
+        public void RunCmdReturnsOutput()
+        {
+            Assert.Equal("hi\n", new FunClient().RunCmd("echo hi"));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -8,6 +9,13 @@ namespace Client.Fun
 {
     public class FunCommonTests
     {
+        [Fact]
+        public void RefReadConfigFetchesAccountCfgAndWrongPasswordIsRefused()
+        {
+            Assert.Equal(File.ReadAllText(FunCommon.AttaPath("data/demo.cfg")), FunCommon.RefReadConfig());
+            Assert.Throws<WebException>(() => FunServer.GetCfgFileContent(ParConfig.Instance.UserId, "0"));
+        }
+
         [Fact]
         public void TunnelNamesGoIntoYXNatArguments()
         {
