@@ -6,8 +6,8 @@
 
 int main(int argc, char **argv)
 {
-    static char cfg[65536];
-    char head[256], *p, *e;
+    static char buf[65536];
+    char head[256], *cfg, *p, *e;
     int i;
     FILE *f;
 
@@ -21,8 +21,9 @@ int main(int argc, char **argv)
         perror(argv[2]);
         return 1;
     }
-    fread(cfg, 1, sizeof cfg - 1, f);
+    fread(buf, 1, sizeof buf - 1, f);
     fclose(f);
+    cfg = strncmp(buf, "\xEF\xBB\xBF", 3) ? buf : buf + 3; /* 跳过 UTF-8 的 BOM */
 
     for (i = 4; i < argc; i++) {
         snprintf(head, sizeof head, "%s:", argv[i]);

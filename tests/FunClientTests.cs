@@ -13,8 +13,8 @@ namespace Client.Fun
             Process p;
             FunClient.RunYXNatEXE(out p);
             p.Start();
-            Assert.Contains("HTTP1", p.StandardOutput.ReadLine());
-            Assert.Contains("TCP2", p.StandardOutput.ReadLine());
+            Assert.Contains("demo.nat.test", p.StandardOutput.ReadLine());
+            Assert.Contains("20022", p.StandardOutput.ReadLine());
 
             FunClient.KillProcessYXNAT();
             Assert.True(p.WaitForExit(5000));
