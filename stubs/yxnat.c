@@ -1,5 +1,6 @@
 /* yxnat.exe 的替身：Windows 隧道程序不在此机器上。读取 -config 给出的配置，
    为 start 后每个隧道打印一行设置，然后一直运行，直到被结束。 */
+#include <ctype.h>
 #include <stdio.h>
 #include <string.h>
 #include <unistd.h>
@@ -34,14 +35,14 @@ int main(int argc, char **argv)
             continue;
         }
         p += strlen(head);
-        for (e = p; *e && !(e[-1] == '\n' && !strchr(" \t\r\n", *e)); e++)
+        for (e = p; *e && !(e[-1] == '\n' && !isspace((unsigned char)*e)); e++)
             ;
-        while (e > p && strchr(" \t\r\n", e[-1]))
+        while (e > p && isspace((unsigned char)e[-1]))
             e--;
         printf("隧道 %s 已启动:", argv[i]);
         for (; p < e; p++)
-            if (!strchr(" \t\r\n", *p) || !strchr(" \t\r\n", p[1]))
-                putchar(strchr(" \t\r\n", *p) ? ' ' : *p);
+            if (!isspace((unsigned char)*p) || !isspace((unsigned char)p[1]))
+                putchar(isspace((unsigned char)*p) ? ' ' : *p);
         putchar('\n');
     }
     fflush(stdout);

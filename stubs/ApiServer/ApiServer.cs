@@ -23,14 +23,16 @@ namespace Client.Fun
                 string pwd = ctx.Request.QueryString["pwd"] ?? "";
                 string text = "账号或密码错误";
                 ctx.Response.StatusCode = 403;
-                foreach (string line in File.ReadAllLines(Path.Combine(args[1], "users.txt")))
+                if (ctx.Request.Url.AbsolutePath == "/GetCfgFile" && userId != "" && pwd != "")
                 {
-                    string[] user = line.Split(' ');
-                    if (ctx.Request.Url.AbsolutePath == "/GetCfgFile" && userId != "" && pwd != ""
-                        && user[0] == userId && string.Equals(user[1], pwd, StringComparison.OrdinalIgnoreCase))
+                    foreach (string line in File.ReadAllLines(Path.Combine(args[1], "users.txt")))
                     {
-                        text = File.ReadAllText(Path.Combine(args[1], userId + ".cfg"), Encoding.UTF8);
-                        ctx.Response.StatusCode = 200;
+                        string[] user = line.Split(' ');
+                        if (user[0] == userId && string.Equals(user[1], pwd, StringComparison.OrdinalIgnoreCase))
+                        {
+                            text = File.ReadAllText(Path.Combine(args[1], userId + ".cfg"), Encoding.UTF8);
+                            ctx.Response.StatusCode = 200;
+                        }
                     }
                 }
                 byte[] body = Encoding.UTF8.GetBytes(text);
