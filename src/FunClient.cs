@@ -83,7 +83,10 @@ namespace Client.Fun
             p.StartInfo.CreateNoWindow = true;
 
             p.Start();
+            p.BeginErrorReadLine();
             string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            p.Close();
             return output;
         }
 

@@ -119,7 +119,7 @@ namespace Client.Fun
                 else
                 {
                     //取消开机自动启动的程序
-                    R_local.DeleteValue(R_name);
+                    R_local.DeleteValue(R_name, false);
                 }
             }
             catch (Exception ex)

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Client.Fun
@@ -33,6 +34,9 @@ namespace Client.Fun
         public void RunCmdReturnsOutput()
         {
             Assert.Equal("hi\n", new FunClient().RunCmd("echo hi"));
+            Task<string> run = Task.Run(() => new FunClient().RunCmd("yes err | head -n 20000 >&2; echo hi"));
+            Assert.True(run.Wait(10000));
+            Assert.Equal("hi\n", run.Result);
         }
     }
 }
