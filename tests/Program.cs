@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Threading;
 using Xunit;
 using Xunit.Runners;
@@ -15,7 +14,7 @@ namespace Client.Fun
     {
         public static int Main()
         {
-            string port = new Uri(ConfigurationManager.AppSettings["ApiDomain"]).Port.ToString();
+            string port = new Uri(new FunCommon().ApiDomain).Port.ToString();
             new Thread(() => ApiServer.Main(new[] { port, FunCommon.AttaPath("data") })) { IsBackground = true }.Start();
 
             ExecutionCompleteInfo result = null;
