@@ -56,8 +56,7 @@ namespace Client.Fun
             // Replace removes every "md5:" in the stored value, not just a leading one.
             string pwd = ParConfig.Instance.Md5Pwd;
             pwd = pwd.Replace("md5:", "");
-            string text = FunServer.GetCfgFileContent(ParConfig.Instance.UserId, pwd);
-            return text;
+            return FunServer.GetCfgFileContent(ParConfig.Instance.UserId, pwd);
         }
 
         /// <summary>
